@@ -1,0 +1,2 @@
+using Android.App;
+using Android.Runtime;

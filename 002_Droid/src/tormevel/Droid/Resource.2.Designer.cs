@@ -1,0 +1,21 @@
+namespace tormevel.Droid
+{
+	public partial class Resource
+	{
+
+		public partial class Style
+		{
+			static Style()
+			{
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+
+			private Style()
+			{
+			}
+
+		}
+
+	}
+
+}
