@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using AndroidApplicationCreator;
+using CustomWebView;
 using Xamarin.Forms;
 using Xunit;
 
@@ -50,5 +51,34 @@ public class JobTests
         Console.SetIn(new StringReader("OK\n"));
         ((MainPage)Application.Current.MainPage).TestingPurpose("done");
         Assert.EndsWith(Lines("alert: Success: done [OK]"), screen.ToString());
+    }
+
+    [Fact]
+    public void ControlDelegatesDriveTheWebView()
+    {
+        Run($"tap {Portal}/orders\n");
+        var view = Application.Current.MainPage.FindByName<CustomWebViewControl>("CustomViewerWeb");
+        Assert.True(view.CanGoBackFunction());
+        view.GoBackCommand();
+        Assert.False(view.CanGoBackFunction());
+        view.RefreshCommand();
+        Assert.EndsWith(Lines("web view shows " + Portal, "web view shows " + Portal), screen.ToString());
+        var value = view.EvaluateJavascript("6*7");
+        Assert.True(value.Wait(1000));
+        Assert.Equal("42", value.Result);
+    }
+
+    [Fact]
+    public void PdfLinkOpensInTheViewerOnceAfterConfirmAndPermission()
+    {
+        const string pdf = Portal + "/files/a.pdf", confirm = "alert: File Downloading: Are you sure, You want to download this file [OK/Cancel]";
+        const string js = "js '" + pdf + "'\n", result = "script result \"" + pdf + "\"";
+        var output = Run(js + "Cancel\n" + js + "OK\nDeny\nOK\n" + js + "OK\nOK\nAllow\njs 'b.pdf'\njs null\njs 6*7\n");
+        Assert.Equal(Lines(
+            "web view shows " + Portal, confirm, result,
+            confirm, "permission: Storage [Allow/Deny]", "alert: Error While Downloading: Application don't have enough permission granted [OK]", result,
+            confirm, "alert: Need Location: Gunna need that location [OK]", "permission: Storage [Allow/Deny]",
+            "browser opens http://drive.google.com/viewerng/viewer?embedded=true&url=" + pdf, result,
+            "script result \"b.pdf\"", "script result null", "script result 42"), output);
     }
 }

@@ -25,6 +25,7 @@ class JavascriptCallback : Object, IValueCallback
     {
         try
         {
+            _callback(Value.ToString());
             string PdfData = "";
             for (int i = 0; i < Value.ToString().Length; i++)
             {

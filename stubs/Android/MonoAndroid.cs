@@ -2,6 +2,8 @@
 // console, with a web view that keeps a history of addresses and draws nothing.
 using System;
 using System.Collections.Generic;
+using Jint;
+using Jint.Native.Json;
 
 namespace Java.Lang
 {
@@ -97,6 +99,22 @@ namespace Android.Webkit
             current = index;
             Console.WriteLine("web view shows " + Url);
             PageFinished?.Invoke(Url);
+        }
+
+        public void EvaluateJavascript(string script, IValueCallback callback)
+        {
+            string json;
+            try
+            {
+                var engine = new Engine();
+                var result = new JsonSerializer(engine).Serialize(engine.Evaluate(script));
+                json = result.IsUndefined() ? "null" : result.ToString();
+            }
+            catch (Exception)
+            {
+                json = "null";
+            }
+            callback?.OnReceiveValue(new Java.Lang.String(json));
         }
     }
 }

@@ -1,7 +1,10 @@
 // The stand-in device: it starts MainActivity as Android does, then reads the user's actions from
-// standard input, one a line: "tap ADDRESS" (a link tapped in the page) and "back" (the back button).
+// standard input, one a line: "tap ADDRESS" (a link tapped in the page), "back" (the back button), and
+// "refresh" and "js SCRIPT" (callers of the web view's RefreshCommand and EvaluateJavascript).
 using System;
 using System.Linq;
+using System.Threading.Tasks;
+using CustomWebView;
 using tormevel.Droid;
 
 public static class Program
@@ -11,6 +14,7 @@ public static class Program
         var activity = new MainActivity();
         activity.PerformCreate(null);
         var web = activity.Renderers.Single();
+        var view = (CustomWebViewControl)web.Element;
         for (string line; (line = Console.ReadLine()) != null;)
         {
             var words = line.Split(' ', 2);
@@ -22,7 +26,16 @@ public static class Program
                 case "back":
                     activity.OnBackPressed();
                     break;
+                case "refresh":
+                    view.RefreshCommand();
+                    break;
+                case "js":
+                    Print(view.EvaluateJavascript(words[1]));
+                    break;
             }
         }
     }
+
+    /// <summary>Prints the script's value when the web view hands it back.</summary>
+    static async void Print(Task<string> result) => Console.WriteLine("script result " + await result);
 }
