@@ -55,7 +55,7 @@ namespace Xamarin.Forms
             switch (method.Name)
             {
                 case nameof(IPlatformServices.OpenUriAction):
-                    Console.WriteLine("browser opens " + args[0]);
+                    Xamarin.Essentials.Launcher.OpenAsync((Uri)args[0]);
                     return null;
                 case nameof(IPlatformServices.BeginInvokeOnMainThread):
                     ((Action)args[0])();
