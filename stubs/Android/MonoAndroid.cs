@@ -110,7 +110,7 @@ namespace Android.Webkit
                 var result = new JsonSerializer(engine).Serialize(engine.Evaluate(script));
                 json = result.IsUndefined() ? "null" : result.ToString();
             }
-            catch (Exception)
+            catch
             {
                 json = "null";
             }

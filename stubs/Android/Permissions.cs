@@ -1,6 +1,7 @@
 // Stand-in for Plugin.Permissions: the device's permission store. It starts refused, the user answers a
-// request on the console, and the rationale is due only after a refused request.
+// request on the main thread after it returns, and the rationale is due only after a refused request.
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Permissions.Abstractions;
 
@@ -30,9 +31,14 @@ namespace Plugin.Permissions
         public Task<PermissionStatus> RequestPermissionAsync<T>()
         {
             Console.WriteLine("permission: Storage [Allow/Deny]");
-            status = Console.ReadLine() == "Allow" ? PermissionStatus.Granted : PermissionStatus.Denied;
-            refused |= status != PermissionStatus.Granted;
-            return Task.FromResult(status);
+            var answer = new TaskCompletionSource<PermissionStatus>();
+            SynchronizationContext.Current.Post(_ =>
+            {
+                status = Console.ReadLine() == "Allow" ? PermissionStatus.Granted : PermissionStatus.Denied;
+                refused |= status != PermissionStatus.Granted;
+                answer.SetResult(status);
+            }, null);
+            return answer.Task;
         }
     }
 }
