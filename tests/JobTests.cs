@@ -76,9 +76,9 @@ public class JobTests
         var output = Run(js + "Cancel\n" + js + "OK\nDeny\nOK\n" + js + "OK\nOK\nAllow\njs 'b.pdf'\njs null\njs 6*7\n");
         Assert.Equal(Lines(
             "web view shows " + Portal, confirm, result,
-            confirm, "permission: Storage [Allow/Deny]", "alert: Error While Downloading: Application don't have enough permission granted [OK]", result,
-            confirm, "alert: Need Location: Gunna need that location [OK]", "permission: Storage [Allow/Deny]",
-            "browser opens http://drive.google.com/viewerng/viewer?embedded=true&url=" + pdf, result,
+            confirm, "permission: Storage [Allow/Deny]", result, "alert: Error While Downloading: Application don't have enough permission granted [OK]",
+            confirm, "alert: Need Location: Gunna need that location [OK]", "permission: Storage [Allow/Deny]", result,
+            "browser opens http://drive.google.com/viewerng/viewer?embedded=true&url=" + Uri.EscapeDataString(pdf),
             "script result \"b.pdf\"", "script result null", "script result 42"), output);
     }
 }

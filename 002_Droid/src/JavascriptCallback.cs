@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Android.Webkit;
 using Java.Lang;
 using Plugin.Permissions;
@@ -45,9 +46,7 @@ class JavascriptCallback : Object, IValueCallback
             {
                 if (await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("File Downloading", "Are you sure, You want to download this file", "OK", "Cancel"))
                 {
-                    // AndroidPermissions is async void and not awaited, so this check reads
-                    // IsPermissionGranted as set by an earlier run until the request completes.
-                    AndroidPermissions();
+                    await AndroidPermissions();
                     if (XamerinClass.IsPermissionGranted)
                     {
                         // Set before launching, so later callbacks are ignored even if opening
@@ -55,8 +54,7 @@ class JavascriptCallback : Object, IValueCallback
                         XamerinClass.IsDataSended = true; ;
                         try
                         {
-                            // The raw link is appended without URL encoding.
-                            string GoogleUrl = "http://drive.google.com/viewerng/viewer?embedded=true&url=" + PdfData;
+                            string GoogleUrl = "http://drive.google.com/viewerng/viewer?embedded=true&url=" + Uri.EscapeDataString(PdfData);
                             if (await Xamarin.Essentials.Launcher.CanOpenAsync(GoogleUrl))
                             {
                                 await Xamarin.Essentials.Launcher.OpenAsync(GoogleUrl);
@@ -83,7 +81,7 @@ class JavascriptCallback : Object, IValueCallback
 
         }
     }
-    public async void AndroidPermissions()
+    public async Task AndroidPermissions()
     {
         var status = await Plugin.Permissions.CrossPermissions.Current.CheckPermissionStatusAsync<StoragePermission>();
         if (status != PermissionStatus.Granted)
