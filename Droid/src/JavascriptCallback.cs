@@ -42,16 +42,16 @@ class JavascriptCallback : Object, IValueCallback
             }
             // The JSON null result and the "PdfDownload" marker are ignored, and IsDataSended lets
             // only the first accepted link through.
-            if (PdfData != "null" && PdfData != null && PdfData != "PdfDownload" && PdfData != "\"PdfDownload\"" && XamerinClass.IsDataSended == false && PdfData.Contains(".pdf"))
+            if (PdfData != "null" && PdfData != null && PdfData != "PdfDownload" && PdfData != "\"PdfDownload\"" && DownloadState.IsDataSended == false && PdfData.Contains(".pdf"))
             {
                 if (await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("File Downloading", "Are you sure, You want to download this file", "OK", "Cancel"))
                 {
                     await AndroidPermissions();
-                    if (XamerinClass.IsPermissionGranted)
+                    if (DownloadState.IsPermissionGranted)
                     {
                         // Set before launching, so later callbacks are ignored even if opening
                         // fails.
-                        XamerinClass.IsDataSended = true; ;
+                        DownloadState.IsDataSended = true; ;
                         try
                         {
                             string GoogleUrl = "http://drive.google.com/viewerng/viewer?embedded=true&url=" + Uri.EscapeDataString(PdfData);
@@ -97,10 +97,10 @@ class JavascriptCallback : Object, IValueCallback
             if (status != PermissionStatus.Granted)
             {
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Error While Downloading", "Application don't have enough permission granted", "OK");
-                XamerinClass.IsPermissionGranted = false;
+                DownloadState.IsPermissionGranted = false;
                 return;
             }
         }
-        XamerinClass.IsPermissionGranted = true;
+        DownloadState.IsPermissionGranted = true;
     }
 }

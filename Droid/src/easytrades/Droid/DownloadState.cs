@@ -4,7 +4,7 @@ namespace easytrades.Droid
 	/// State shared by the app's JavaScript callbacks: whether a PDF link has been handed on, and
 	/// whether the storage permission was granted.
 	/// </summary>
-	public static class XamerinClass
+	public static class DownloadState
 	{
 		public static bool IsDataSended { get; set; }
 
