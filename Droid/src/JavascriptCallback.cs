@@ -51,7 +51,7 @@ class JavascriptCallback : Object, IValueCallback
                     {
                         // Set before launching, so later callbacks are ignored even if opening
                         // fails.
-                        DownloadState.IsDataSended = true; ;
+                        DownloadState.IsDataSended = true;
                         try
                         {
                             string GoogleUrl = "http://drive.google.com/viewerng/viewer?embedded=true&url=" + Uri.EscapeDataString(PdfData);
